@@ -71,9 +71,10 @@ public static class Engine
                 touching.Remove(t);
                 continue;
             }
+            var col = t.other.GetComponent<Collider>();
             if (entering.Remove(t))
-                t.trigger.SendMessage("OnTriggerEnter", t.other.GetComponent<Collider>());
-            t.trigger.SendMessage("OnTriggerStay", t.other.GetComponent<Collider>());
+                t.trigger.SendMessage("OnTriggerEnter", col);
+            t.trigger.SendMessage("OnTriggerStay", col);
         }
         Each("FixedUpdate");
         Each("Update");
@@ -133,7 +134,10 @@ public static class Engine
     static void Step(Routine r)
     {
         if (!r.it.MoveNext())
+        {
             routines.Remove(r);
+            return;
+        }
         r.frame = frames;
         r.until = r.it.Current is WaitForSeconds w ? Time.time + w.seconds : 0;
     }
