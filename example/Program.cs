@@ -74,6 +74,7 @@ public static class Program
                     case "press": Engine.Press(Enum.Parse<KeyCode>(w[1])); break;
                     case "release": Engine.Release(Enum.Parse<KeyCode>(w[1])); break;
                     case "touch": Engine.Touch(Get(w[1]), Get(w[2])); break;
+                    case "leave": Engine.Leave(Get(w[1]), Get(w[2])); break;
                     case "send": Get(w[1]).SendMessage(w[2]); break;
                     case "set":
                         var c = Get(w[1]).GetComponents<Component>().First(k => k.GetType().Name == w[2]);

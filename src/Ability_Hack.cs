@@ -57,7 +57,7 @@ public class Ability_Hack : MonoBehaviour
 
     void Hack()
     {
-        if (hackAble)
+        if (hackAble && hD.taggedEnemy != null)
         {
             // For a second click to eject, ejectable must be true, and Hacking only sets it one
             // second after the slow-motion ends.
@@ -65,7 +65,7 @@ public class Ability_Hack : MonoBehaviour
             {
                 Eject();
             }
-            else
+            else if (!isHacked)
             {
                 Debug.Log("Hacked");
                 isHacked = true;
@@ -76,7 +76,7 @@ public class Ability_Hack : MonoBehaviour
                 GetComponent<PlayerController>().enabled = false;
                 myMesh.enabled = false;
                 myCollider.enabled = false;
-                Vector3 roboPos = GameObject.Find("RoboGuard").transform.position;
+                Vector3 roboPos = hD.taggedEnemy.transform.position;
                 // Only x and z follow the robot. The player keeps its own height.
                 transform.position = new Vector3(roboPos.x, transform.position.y, roboPos.z);
                 GameObject taggedAI = hD.taggedEnemy;
@@ -105,6 +105,7 @@ public class Ability_Hack : MonoBehaviour
         followCam.UpdateFollowTarget();
         isHacked = false;
         ejectable = false;
+        hackAble = false;
         GetComponent<PlayerController>().enabled = true;
         myMesh.enabled = true;
         myCollider.enabled = true;

@@ -70,7 +70,10 @@ public class PlayerController : MonoBehaviour
 
         Vector3 heading = Vector3.Normalize(rightMovement + forwardMovement);
 
-        transform.forward = heading;
+        if (heading.x != 0 || heading.z != 0)
+        {
+            transform.forward = heading;
+        }
 
         transform.position += rightMovement;
 

@@ -30,13 +30,21 @@ public class hackDetection : MonoBehaviour
             taggedEnemy = col.gameObject;
             abHack.hackDetection = true;
             enemyHealth = col.GetComponentInChildren<eHealth>();
-            // Only an enemy at exactly 1 health makes the hack available. Nothing here sets the
-            // flag back to false.
+            // Only an enemy at exactly 1 health makes the hack available.
             if (enemyHealth.ShowHealth() == 1)
             {
                 print("HACK THIS BITCH");
                 abHack.hackAble = true;
             }
+        }
+    }
+
+    // An enemy leaving takes the hack away, but not while hacked
+    void OnTriggerExit(Collider col)
+    {
+        if (col.gameObject.tag == "Enemy" && !Ability_Hack.isHacked)
+        {
+            abHack.hackAble = false;
         }
     }
 }

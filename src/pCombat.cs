@@ -43,7 +43,7 @@ public class pCombat : MonoBehaviour
     {
         // Damage lands only in a frame where Space is released while a collider is inside the
         // trigger.
-        if (Input.GetKeyUp(KeyCode.Space) && canBeHurt == true)
+        if (Input.GetKeyUp(KeyCode.Space) && canBeHurt == true && col.GetComponentInChildren<eHealth>() != null)
         {
             col.GetComponentInChildren<eHealth>().takeDamage(1);
             canBeHurt = false;

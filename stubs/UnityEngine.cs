@@ -49,6 +49,13 @@ public static class Engine
         entering.Add((trigger, other));
     }
 
+    // OnTriggerExit at once
+    public static void Leave(GameObject trigger, GameObject other)
+    {
+        touching.Remove((trigger, other));
+        trigger.SendMessage("OnTriggerExit", other.GetComponent<Collider>());
+    }
+
     // One frame is 0.02 s
     public static void Run(float seconds)
     {

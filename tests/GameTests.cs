@@ -47,7 +47,7 @@ public class GameTests
     [Fact]
     public void HeldKeysMoveAndTurnPlayerFromCamera()
     {
-        Program.Run("press W", "wait 0.2", "press D", "wait 0.2", "release W", "release D");
+        Program.Run("press W", "wait 0.2", "press D", "wait 0.2", "release W", "release D", "press Space", "wait 0.02", "release Space");
         Assert.Equal(0.6, player.position.x, 3);
         Assert.Equal(1.2, player.position.z, 3);
         Assert.Equal(45, player.eulerAngles.y, 3);
@@ -71,8 +71,13 @@ public class GameTests
     [Fact]
     public void EnemyAtOneHealthInHackZoneOrAssassinTriggerMakesHackAvailable()
     {
-        Program.Run("set RoboGuard eHealth health 1", "touch HackZone RoboGuard", "wait 0.02");
-        Assert.True(player.GetComponent<Ability_Hack>().hackAble);
+        var hack = player.GetComponent<Ability_Hack>();
+        Program.Run("set RoboGuard eHealth health 2", "touch HackZone RoboGuard", "wait 0.02");
+        Assert.False(hack.hackAble);
+        Program.Run("set RoboGuard eHealth health 1", "wait 0.02");
+        Assert.True(hack.hackAble);
+        Program.Run("leave HackZone RoboGuard");
+        Assert.False(hack.hackAble);
         Program.Start("Main");
         Program.Run("touch Back AssassinHitBox", "wait 0.02");
         Assert.True(GameObject.Find("Player").GetComponent<Ability_Hack>().hackAble);
@@ -82,10 +87,11 @@ public class GameTests
     public void ClickTakesOverRoboGuard()
     {
         TakeOver();
+        Program.Run("press Mouse0", "release Mouse0", "wait 0.02");
         Assert.Equal(0.1f, Time.timeScale);
         Assert.Equal("Player", robot.tag);
         Assert.Equal("NotPlayer", player.gameObject.tag);
-        Assert.True(robot.GetComponent<PlayerController>().enabled);
+        Assert.True(Assert.Single(robot.GetComponents<PlayerController>()).enabled);
         Assert.Equal(3, RobotHealth);
         Assert.False(robot.GetComponent<AISensory>().enabled || robot.GetComponent<AIController>().enabled);
         Assert.False(player.GetComponent<SkinnedMeshRenderer>().enabled || player.GetComponent<PlayerController>().enabled);
@@ -106,6 +112,7 @@ public class GameTests
         Assert.Same(player, Followed);
         Assert.Equal("Player", player.gameObject.tag);
         Assert.True(player.GetComponent<PlayerController>().enabled);
+        Assert.False(player.GetComponent<Ability_Hack>().hackAble);
     }
 
     [Fact]
@@ -116,36 +123,24 @@ public class GameTests
     }
 
     [Fact]
-    public void GearTurnsAndAnimatesWithHealth()
+    public void GearTurnsAndAnimatesWithHealthHeldTo100()
     {
         var gear = GameObject.Find("Gear");
         Program.Run("set Gear playerHealth pHealth 50", "wait 0.04");
         Assert.Equal(-2, gear.transform.eulerAngles.z, 3);
         Assert.Equal(0.5f, gear.GetComponent<Animator>().GetFloat("healthAmount"));
+        Program.Run("set Gear playerHealth pHealth 150", "wait 0.02");
+        Assert.Equal(100, gear.GetComponent<playerHealth>().pHealth);
     }
 
     // The rules the jobs rest on
 
     [Fact]
-    public void EnemyAtTwoHealthIsNotHackable()
-    {
-        Program.Run("set RoboGuard eHealth health 2", "touch HackZone RoboGuard", "wait 0.02");
-        Assert.False(player.GetComponent<Ability_Hack>().hackAble);
-    }
-
-    [Fact]
     public void ClickWithNoTargetChangesNothing()
     {
-        Program.Run("press Mouse0", "release Mouse0", "wait 0.02");
+        Program.Run("press Mouse0", "release Mouse0", "wait 0.02", "press J", "press Mouse0", "wait 0.02");
         Assert.Equal(1, Time.timeScale);
         Assert.Equal("Player", player.gameObject.tag);
         Assert.True(player.GetComponent<PlayerController>().enabled);
-    }
-
-    [Fact]
-    public void PlayerHealthIsHeldTo100()
-    {
-        Program.Run("set Gear playerHealth pHealth 150", "wait 0.02");
-        Assert.Equal(100, GameObject.Find("Gear").GetComponent<playerHealth>().pHealth);
     }
 }
