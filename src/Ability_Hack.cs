@@ -79,15 +79,13 @@ public class Ability_Hack : MonoBehaviour
                 Vector3 roboPos = hD.taggedEnemy.transform.position;
                 // Only x and z follow the robot. The player keeps its own height.
                 transform.position = new Vector3(roboPos.x, transform.position.y, roboPos.z);
-                GameObject taggedAI = hD.taggedEnemy;
                 // Tags swap here: the enemy becomes "Player" and the real player becomes
                 // "NotPlayer".
                 hD.taggedEnemy.tag = "Player";
-                AISensory.target = taggedAI;
+                AISensory.target = hD.taggedEnemy;
                 player.tag = "NotPlayer";
                 hD.taggedEnemy.AddComponent(typeof(PlayerController));
-                eHealth health = taggedAI.GetComponentInChildren<eHealth>();
-                health.UpdateHealth(3);
+                hD.taggedEnemy.GetComponentInChildren<eHealth>().UpdateHealth(3);
                 hD.taggedEnemy.GetComponent<AISensory>().enabled = false;
                 hD.taggedEnemy.GetComponent<AIController>().enabled = false;
             }
@@ -109,10 +107,9 @@ public class Ability_Hack : MonoBehaviour
         GetComponent<PlayerController>().enabled = true;
         myMesh.enabled = true;
         myCollider.enabled = true;
-        GameObject roboPos = hD.taggedEnemy;
-        Vector3 check = roboPos.transform.position;
+        Vector3 roboPos = hD.taggedEnemy.transform.position;
         // The player reappears at the hacked enemy's x and z, and then that enemy is destroyed.
-        transform.position = new Vector3(check.x, transform.position.y, check.z);
+        transform.position = new Vector3(roboPos.x, transform.position.y, roboPos.z);
         Destroy(hD.taggedEnemy);
     }
 
