@@ -60,8 +60,6 @@ public class PlayerController : MonoBehaviour
     private void Move()
     {
         // Move relative to the camera
-        Vector3 direction = new Vector3(Input.GetAxis("Horizontal"), 0, Input.GetAxis("Vertical"));
-
         // forwardSpeed scales sideways movement and lateralSpeed scales forward movement. Start
         // sets both to 3.
         Vector3 rightMovement = right * forwardSpeed * Time.deltaTime * Input.GetAxis("Horizontal");
