@@ -27,9 +27,9 @@ public class pCombat : MonoBehaviour
     {
         if (Input.GetKeyUp(KeyCode.Space))
         {
-            // doStuff only acts on true, so after this pair the hit box stays enabled.
-            doStuff(true);
-            doStuff(false);
+            // SetHitBox only acts on true, so after this pair the hit box stays enabled.
+            SetHitBox(true);
+            SetHitBox(false);
         }
     }
 
@@ -51,7 +51,7 @@ public class pCombat : MonoBehaviour
         }
     }
 
-    public void doStuff(bool now)
+    public void SetHitBox(bool now)
     {
         if (now == true)
         {
